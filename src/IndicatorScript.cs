@@ -1,0 +1,64 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Toggles car indicators; turning one side on always turns the other off.
+/// </summary>
+public class IndicatorScript : MonoBehaviour
+{
+
+    public RCC_CarControllerV3 carController;
+    private bool IndicatorStatus = false;
+    private bool IndicatorStatusRight = false;
+
+
+    public void LeftIndicator(bool flag)
+    {
+        carController.rightIndicatorOn = false;
+        IndicatorStatusRight = false;
+        // A true flag alternates the off flag, so a second press with the same side switches it
+        // off.
+        if (flag)
+        {
+            if (!IndicatorStatus)
+            {
+                IndicatorStatus = true;
+                carController.leftIndicatorOff = false;
+            }
+            else if (IndicatorStatus)
+            {
+                IndicatorStatus = false;
+                carController.leftIndicatorOff = true;
+            }
+
+        }
+
+
+        carController.leftIndicatorOn = flag;
+    }
+
+
+    public void RightIndicator(bool flag)
+    {
+        carController.leftIndicatorOn = false;
+        IndicatorStatus = false;
+        if (flag)
+        {
+            if (!IndicatorStatusRight)
+            {
+                IndicatorStatusRight = true;
+                carController.rightIndicatorOff = false;
+            }
+            else if (IndicatorStatusRight)
+            {
+                IndicatorStatusRight = false;
+                carController.rightIndicatorOff = true;
+            }
+
+        }
+        carController.rightIndicatorOn = flag;
+    }
+
+
+
+}
