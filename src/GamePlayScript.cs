@@ -105,6 +105,7 @@ public class GamePlayScript : MonoBehaviour
             
         }
         loadLevelData();
+        StartCoroutine(showTime());
         StartCoroutine(showObjectiveDialogueAfterDelay());
         GamePlayControls.SetActive(false);
         killCount = 0;

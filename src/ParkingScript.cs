@@ -19,6 +19,11 @@ public class ParkingScript : MonoBehaviour
     public GameObject NextPoint;
     public bool isParkingLevel = false;
     public bool isMultiParking = false;
+    /// <summary>
+    /// 1-based number of the vehicle under the players that takes over when a multi-parking zone
+    /// fills.
+    /// </summary>
+    public int nextVehicleNumber = 1;
     public GameObject FadingImage;
     Rigidbody PlayerRigidBody;
     // Use this for initialization
@@ -80,6 +85,7 @@ public class ParkingScript : MonoBehaviour
                 else if(isMultiParking)
                 {
                     NextPoint.SetActive(true);
+                    OnShowNext(nextVehicleNumber);
                     Debug.Log("Activate next Car");
                 }
                 else
