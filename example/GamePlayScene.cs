@@ -67,7 +67,6 @@ public class GamePlayScene
 
         gamePlay.TimeText = Make("Time").AddComponent<Text>();
         gamePlay.ObjectiveText = Make("Objective").AddComponent<Text>();
-        gamePlay.TotalCoinsText = Make("Total coins").AddComponent<Text>();
         gamePlay.LevelFailDialogue = Make("Level fail dialogue", false);
         gamePlay.LevelCompleteDialogue = Make("Level complete dialogue", false);
         gamePlay.ObjectiveDialogue = Make("Objective dialogue", false);
