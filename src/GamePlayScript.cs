@@ -465,6 +465,7 @@ public class GamePlayScript : MonoBehaviour
         {
             Debug.Log("enemy killed " + killCount);
             killCount += 1;
+            killcountBar.transform.GetChild(0).GetComponent<Text>().text = killCount + "/" + GameConstants.EnemyCount[GameConstants.currentLevelNumber - 1];
             // Uses == so completion triggers exactly once, when the count reaches the level's
             // enemy total.
             if (killCount == GameConstants.EnemyCount[GameConstants.currentLevelNumber - 1])

@@ -292,12 +292,14 @@ public class GameTests
     [Fact]
     public void EnemiesKilledCompleteTheLevelAtExactlyItsEnemyCountAndCiviliansDoNotCount()
     {
-        GamePlayScript gamePlay = Play(6).gamePlay;
+        GamePlayScene scene = Play(6);
+        GamePlayScript gamePlay = scene.gamePlay;
         Transform people = gamePlay.AiAfter5.transform;
         for (int i = 0; i < 3; i++)
         {
             gamePlay.OnDie(people.GetChild(i).gameObject);
         }
+        Assert.Equal("2/3", KillBar(scene));
         Run(5);
         Assert.False(gamePlay.LevelCompleteDialogue.activeSelf);
         gamePlay.OnDie(people.GetChild(3).gameObject);
