@@ -130,7 +130,6 @@ public class GamePlayScript : MonoBehaviour
         currentPlayer.transform.eulerAngles = spwanPoints.transform.GetChild(GameConstants.currentLevelNumber - 1).eulerAngles;
 
         levels.transform.GetChild(GameConstants.currentLevelNumber - 1).gameObject.SetActive(true);
-        GameObject mylevel = levels.transform.GetChild(GameConstants.currentLevelNumber - 1).gameObject;
 
         currentLevelTime = GameConstants.timeLevelVise[GameConstants.currentLevelNumber - 1];
 
