@@ -254,12 +254,10 @@ public class GamePlayScript : MonoBehaviour
         yield return new WaitForSeconds(delay);
         currentPlayer.GetComponent<Rigidbody>().isKinematic = true;
         GamePlayControls.SetActive(false);
-        int LevelNO = GameConstants.currentLevelNumber;
-        int UnLockedLev = PlayerPrefs.GetInt("UnLocked");
 
         // Unlocks the next level only when finishing the newest unlocked one, capped at 8;
         // replaying an older level changes nothing.
-        if (LevelNO == UnLockedLev)
+        if (GameConstants.currentLevelNumber == PlayerPrefs.GetInt("UnLocked"))
         {
             PlayerPrefs.SetInt("UnLocked", PlayerPrefs.GetInt("UnLocked") + 1);
 
@@ -480,8 +478,7 @@ public class GamePlayScript : MonoBehaviour
     void ShowRateDialogue()
     {
         // Shows the rating prompt only while the "rate" pref is 0, its default when unset.
-        int rateiit = PlayerPrefs.GetInt("rate", 0);
-        if (rateiit == 0)
+        if (PlayerPrefs.GetInt("rate", 0) == 0)
         {
             rateDialogue.SetActive(true);
         }
