@@ -46,7 +46,7 @@ public class GamePlayScript : MonoBehaviour
     public GameControl gameControls;
     public CnControls.SimpleJoystick joystick;
     public int killCount = 0;
-    private bool infoClicked = false;
+    private bool swapOnHide = false;
     private GameObject crossHair;
 
     /// <summary>
@@ -159,7 +159,7 @@ public class GamePlayScript : MonoBehaviour
     public void ShowObjectiveDialogue(bool flag)
     {
         ObjectiveDialogue.SetActive(true);
-        infoClicked = flag;
+        swapOnHide = flag;
         if (crossHair != null)
         {
             crossHair.SetActive(false);
@@ -182,7 +182,7 @@ public class GamePlayScript : MonoBehaviour
 
         ObjectiveDialogue.SetActive(false);
         Time.timeScale = 1;
-        if (infoClicked)
+        if (swapOnHide)
         {
             SwapControls();
         }
