@@ -8,7 +8,7 @@ public class IndicatorScript : MonoBehaviour
 {
 
     public RCC_CarControllerV3 carController;
-    private bool IndicatorStatus = false;
+    private bool IndicatorStatusLeft = false;
     private bool IndicatorStatusRight = false;
 
 
@@ -20,14 +20,14 @@ public class IndicatorScript : MonoBehaviour
         // off.
         if (flag)
         {
-            if (!IndicatorStatus)
+            if (!IndicatorStatusLeft)
             {
-                IndicatorStatus = true;
+                IndicatorStatusLeft = true;
                 carController.leftIndicatorOff = false;
             }
-            else if (IndicatorStatus)
+            else if (IndicatorStatusLeft)
             {
-                IndicatorStatus = false;
+                IndicatorStatusLeft = false;
                 carController.leftIndicatorOff = true;
             }
 
@@ -41,7 +41,7 @@ public class IndicatorScript : MonoBehaviour
     public void RightIndicator(bool flag)
     {
         carController.leftIndicatorOn = false;
-        IndicatorStatus = false;
+        IndicatorStatusLeft = false;
         if (flag)
         {
             if (!IndicatorStatusRight)
