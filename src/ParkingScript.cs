@@ -104,7 +104,7 @@ public class ParkingScript : MonoBehaviour
     {
         for (int i = 0; i < people.transform.childCount; i++)
         {
-            people.transform.GetChild(i).gameObject.GetComponent<AutoMoveAndRotate>().target = (target.transform);
+            people.transform.GetChild(i).gameObject.GetComponent<AutoMoveAndRotate>().target = target.transform;
             people.transform.GetChild(i).gameObject.GetComponent<AutoMoveAndRotate>().enabled = true;
             people.transform.GetChild(i).gameObject.GetComponent<Animation>().Play("walk");
             yield return new WaitForSeconds(1);
